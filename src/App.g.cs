@@ -1,11 +1,14 @@
 // What Silverlight's build generates from App.xaml.
+using System;
+using System.Windows;
+
 namespace TestTypeConverter
 {
     public partial class App
     {
         private void InitializeComponent()
         {
-            System.Windows.Application.LoadComponent(this, new System.Uri("/TestTypeConverter;component/App.xaml", System.UriKind.Relative));
+            Application.LoadComponent(this, new Uri("/TestTypeConverter;component/App.xaml", UriKind.Relative));
         }
     }
 }

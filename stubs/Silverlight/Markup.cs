@@ -17,7 +17,6 @@ namespace System.Windows.Markup
             component ??= o;
             foreach (XAttribute a in element.Attributes())
             {
-                EventInfo e = o.GetType().GetEvent(a.Name.LocalName);
                 if (a.IsNamespaceDeclaration || a.Name == X + "Class")
                 {
                     continue;
@@ -26,7 +25,7 @@ namespace System.Windows.Markup
                 {
                     ((FrameworkElement)component).Names[a.Value] = o;
                 }
-                else if (e != null)
+                else if (o.GetType().GetEvent(a.Name.LocalName) is EventInfo e)
                 {
                     e.AddEventHandler(o, Delegate.CreateDelegate(e.EventHandlerType, component, a.Value));
                 }
