@@ -48,7 +48,7 @@ namespace TestTypeConverter
             double borderWidthValue;
             // A width that fails to parse leaves the value at 0, giving a zero-width border rather
             // than an error.
-            double.TryParse(parts[1], out borderWidthValue);
+            double.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out borderWidthValue);
             Thickness borderWidth = new Thickness(borderWidthValue);
 
             Border newBorder = new Border() { BorderThickness = borderWidth, BorderBrush = borderColorBrush };

@@ -111,11 +111,12 @@ public class JobTests
 
     [Theory]
     [InlineData("Red 2", 255, 0, 0, 2)]
-    [InlineData("#FF00FF00 3", 0, 255, 0, 3)]
+    [InlineData("#FF00FF00 2.5", 0, 255, 0, 2.5)]
     [InlineData("Red wide", 255, 0, 0, 0)]
     [InlineData("Red  2", 255, 0, 0, 0)]
     public void BorderTypeConverterReadsColourAndWidth(string text, byte r, byte g, byte b, double width)
     {
+        System.Globalization.CultureInfo.CurrentCulture = new("de-DE");
         var border = (Border)new BorderTypeConverter().ConvertFromInvariantString(text);
         Assert.Equal(new Color(255, r, g, b), ((SolidColorBrush)border.BorderBrush).Color);
         Assert.Equal(new Thickness(width), border.BorderThickness);

@@ -9,11 +9,7 @@ namespace System.Windows.Browser
 
     public class ScriptObject(Action<object[]> function)
     {
-        public object InvokeSelf(params object[] args)
-        {
-            function(args);
-            return null;
-        }
+        public void InvokeSelf(params object[] args) => function(args);
     }
 
     public class HtmlWindow
@@ -22,17 +18,9 @@ namespace System.Windows.Browser
 
         public void Alert(string alertText) => Console.WriteLine("alert: " + alertText);
 
-        public bool Confirm(string confirmText)
-        {
-            Console.WriteLine("confirm: " + confirmText);
-            return true;
-        }
+        public void Confirm(string confirmText) => Console.WriteLine("confirm: " + confirmText);
 
-        public object Eval(string code)
-        {
-            Console.WriteLine("eval: " + code);
-            return null;
-        }
+        public void Eval(string code) => Console.WriteLine("eval: " + code);
 
         public object GetProperty(string name) => Functions.TryGetValue(name, out var f) ? new ScriptObject(f) : null;
     }
