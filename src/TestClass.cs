@@ -13,12 +13,12 @@ namespace TestTypeConverter
         [TypeConverterAttribute(typeof(TestConvert))]
         public Rectangle rectangle
         {
-            get { return (Rectangle)GetValue(BorderProperty); }
-            set { SetValue(BorderProperty, value); }
+            get { return (Rectangle)GetValue(rectangleProperty); }
+            set { SetValue(rectangleProperty, value); }
         }
         /// <summary>
-        /// Registered under the name "rectangle" to match the property, despite the field name.
+        /// Registered under the name "rectangle" to match the property.
         /// </summary>
-        public static readonly DependencyProperty BorderProperty = DependencyProperty.Register("rectangle", typeof(Rectangle), typeof(TestClass), null);
+        public static readonly DependencyProperty rectangleProperty = DependencyProperty.Register("rectangle", typeof(Rectangle), typeof(TestClass), null);
     }
 }
