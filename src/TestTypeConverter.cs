@@ -104,8 +104,8 @@ namespace TestTypeConverter
 
             // Cast to ScriptObject yields null when the page defines no SayHello, and the next
             // call then throws.
-            ScriptObject heloMethod = HtmlPage.Window.GetProperty("SayHello") as ScriptObject;
-            heloMethod.InvokeSelf(textBox1.Text);
+            ScriptObject sayHelloMethod = HtmlPage.Window.GetProperty("SayHello") as ScriptObject;
+            sayHelloMethod.InvokeSelf(textBox1.Text);
         }
 
         [ScriptableMember]
