@@ -87,7 +87,7 @@ namespace TestTypeConverter
             rectangleSb.AppendFormat(" Width='{0}' Height='{0}'", width);
             rectangleSb.Append(" Fill='Orange'");
             rectangleSb.Append(" Stroke='Black' />");
-            System.Windows.Shapes.Rectangle rect = (System.Windows.Shapes.Rectangle)XamlReader.Load(rectangleSb.ToString());
+            Rectangle rect = (Rectangle)XamlReader.Load(rectangleSb.ToString());
             return rect;
         }
         public void TempTestHtml()
@@ -151,7 +151,7 @@ namespace TestTypeConverter
             rectangleSb.Append(" Margin='5 10 5 15'");
             rectangleSb.Append(" Fill='Orange'");
             rectangleSb.Append(" Stroke='Black' />");
-            System.Windows.Shapes.Rectangle rect = (System.Windows.Shapes.Rectangle)XamlReader.Load(rectangleSb.ToString());
+            Rectangle rect = (Rectangle)XamlReader.Load(rectangleSb.ToString());
             return rect;
         }
 
